@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using CuaHangOnline.Models;
+using PagedList;
+using System.IO;
+
+
+namespace CuaHangOnline.Areas.Admin.Controllers
+{
+    public class HomeController : Controller
+    {
+        DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
+
+        public ActionResult Index(int? page)
+        {
+            if(Session["nAdmin"] == null)
+            {
+                return RedirectToAction("DangNhap", "UserAdmin");
+            }
+            int pageSize = 8;
+            // Tạo biến số trang
+            int pageNumber = (page ?? 1);
+            // Truyền vào trang
+            var sp = from s in db.SanPhams select s;
+
+            return View(sp.OrderBy(sl => sl.MaSp).ToPagedList(pageNumber, pageSize));
+        }
+
+        public ActionResult ThemSP()
+        {
+            ViewBag.Danhmuc = db.DanhMucs.OrderBy(n => n.Id).ToList();
+            ViewBag.DanhmucNB = db.DanhMucNoiBats.OrderBy(d => d.Id).ToList();
+            return View();
+
+        }
+        [HttpPost]
+        public ActionResult ThemSP(SanPham sp, FormCollection f, HttpPostedFileBase fFileUpload)
+        {
+            if (ModelState.IsValid)
+            {
+                var filenam = Path.GetFileName(fFileUpload.FileName);
+                var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                    fFileUpload.SaveAs(path);
+                }
+                else
+                {
+                    fFileUpload.SaveAs(path);
+                }
+                sp.TenSp = f["tensp"];
+                sp.Gia = Convert.ToInt32(f["dongia"]);
+                sp.Giamgia = Convert.ToInt32(f["giamgia"]);
+                sp.SoSao = Convert.ToInt32(f["sosao"]);
+                sp.IdDM = Convert.ToInt32(f["danhmuc"]);
+                sp.IdDMNoiBat = Convert.ToInt32(f["dmnoibat"]);
+                sp.SoLuongSP = Convert.ToInt32(f["soluong"]);
+                sp.Anh = filenam;
+
+                //Thực hiện them Data base
+                db.SanPhams.InsertOnSubmit(sp);
+                //Lưu
+                db.SubmitChanges();
+                //Trở lại trang Index
+                return RedirectToAction("Index", "Home");
+            }
+            return View();
+        }      
+        public ActionResult Error()
+        {
+            return View();
+        }
+        [HttpGet]
+        public ActionResult SuaSP(int masp)
+        {
+            ViewBag.Danhmuc = db.DanhMucs.OrderBy(n => n.Id).ToList();
+            ViewBag.DanhmucNB = db.DanhMucNoiBats.OrderBy(d => d.Id).ToList();
+            var es = db.SanPhams.Where(n => n.MaSp == masp);
+            return View(es);
+        }
+        [HttpPost]
+        public ActionResult SuaSP(int masp, FormCollection f, HttpPostedFileBase fFileUpload)
+        {
+            if (ModelState.IsValid)
+            {
+                var es = db.SanPhams.Where(n => n.MaSp == masp).SingleOrDefault();
+
+
+                var filenam = Path.GetFileName(fFileUpload.FileName);
+                var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                    fFileUpload.SaveAs(path);
+                }
+                else
+                {
+                    fFileUpload.SaveAs(path);
+                }
+                es.TenSp = f["tensp"];
+                es.Gia = Convert.ToInt32(f["dongia"]);
+                es.Giamgia = Convert.ToInt32(f["giamgia"]);
+                es.SoSao = Convert.ToInt32(f["sosao"]);
+                es.IdDM = Convert.ToInt32(f["danhmuc"]);
+                es.IdDMNoiBat = Convert.ToInt32(f["dmnoibat"]);
+                es.SoLuongSP = Convert.ToInt32(f["soluong"]);
+                es.Anh = filenam;
+
+
+
+                //Lưu
+                db.SubmitChanges();
+                //Trở lại trang Index
+                return RedirectToAction("Index", "Home");
+            }
+            return View();
+        }
+
+        public ActionResult XoaSp(int masp)
+        {
+            var xsp = db.SanPhams.Where(n => n.MaSp == masp).SingleOrDefault();
+            db.SanPhams.DeleteOnSubmit(xsp);
+            //Lưu
+            db.SubmitChanges();
+            return RedirectToAction("Index", "Home");
+        }     
+    }
+}

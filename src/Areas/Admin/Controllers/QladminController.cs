@@ -1,0 +1,101 @@
+using CuaHangOnline.Models;
+using PagedList;
+using System;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace CuaHangOnline.Areas.Admin.Controllers
+{
+    public class QladminController : Controller
+    {
+        DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
+        public ActionResult chitietAdmin(int? page)
+        {
+            if (Session["nAdmin"] == null)
+            {
+                return RedirectToAction("DangNhap", "UserAdmin");
+            }
+            int pageSize = 5;
+            int pageNum = (page ?? 1);
+            var kq = db.pADMINs.Select(sp => sp)
+                               .OrderBy(sl => sl.MaAd);
+            return View(kq.ToPagedList(pageNum, pageSize));
+        }
+        [HttpGet]
+        public ActionResult Themmoi()
+        {
+          
+            return View();
+        }
+        [HttpPost]
+        public ActionResult Themmoi(pADMIN ad,FormCollection f,HttpPostedFileBase fFileUpload) {
+            if (ModelState.IsValid)
+            {
+                var fileName = Path.GetFileName(fFileUpload.FileName);
+                var path = Path.Combine(Server.MapPath("~/Thuvien/img"),fileName);
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                    fFileUpload.SaveAs(path);
+                }
+                else
+                {
+                    fFileUpload.SaveAs(path);
+                }
+                ad.HoTen = f["hoten"];
+                ad.DienThoai = f["dienthoai"];
+                ad.TenDn = f["taikhoan"];
+                ad.MatKhau = f["matkhau"];
+                ad.Quyen = Convert.ToInt32(f["quyen"]);
+                ad.Anh = fileName;
+                db.pADMINs.InsertOnSubmit(ad);
+                db.SubmitChanges();
+                return RedirectToAction("chitietAdmin", "Qladmin");
+            }
+            return View();
+        }
+        [HttpGet]
+        public ActionResult SuaAdmin(int maad)
+        {
+            return View(db.pADMINs.Where(n=> n.MaAd==maad));
+        }
+        [HttpPost]
+        public ActionResult SuaAdmin(int maad, FormCollection f, HttpPostedFileBase fFileUpload)
+        {
+            var ad = db.pADMINs.Where(n => n.MaAd == maad).SingleOrDefault();
+
+            if (ModelState.IsValid)
+            {
+                var fileName = Path.GetFileName(fFileUpload.FileName);
+                var path = Path.Combine(Server.MapPath("~/Thuvien/img"), fileName);
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                    fFileUpload.SaveAs(path);
+                }
+                else
+                {
+                    fFileUpload.SaveAs(path);
+                }
+                ad.HoTen = f["hoten"];
+                ad.DienThoai = f["dienthoai"];
+                ad.TenDn = f["taikhoan"];
+                ad.MatKhau = f["matkhau"];
+                ad.Quyen = Convert.ToInt32(f["quyen"]);
+                ad.Anh = fileName;
+                db.SubmitChanges();
+                return RedirectToAction("chitietAdmin", "Qladmin");
+            }
+            return View(db.pADMINs.Where(n => n.MaAd == maad));
+        }
+        public ActionResult XoaAdmin(int maad)
+        {
+            var ad = db.pADMINs.Where(n => n.MaAd == maad).SingleOrDefault();
+            db.pADMINs.DeleteOnSubmit(ad);
+            db.SubmitChanges();
+            return RedirectToAction("chitietAdmin");
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using CuaHangOnline.Models;
+using PagedList;
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace CuaHangOnline.Areas.Admin.Controllers
+{
+    public class QldonhangController : Controller
+    {
+        DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
+
+        public ActionResult ptDonHang(int? page)
+        {
+            if (Session["nAdmin"] == null)
+            {
+                return RedirectToAction("DangNhap", "UserAdmin");
+            }
+            int pageSize = 8;
+            int pageNum = (page ?? 1);
+            var kq = db.DatHangs.Select(sp => sp)
+    .OrderBy(sl => sl.MaDH);
+            return View(kq.ToPagedList(pageNum, pageSize));
+        }
+        [HttpPost]
+        public ActionResult ptDonHang(int? page, FormCollection f)
+        {
+            string key = f.Keys[0];
+            string value = f.Keys[1].ToString();
+            // so sanh combobox voi dathang de chuyen trang thai
+            var a = db.DatHangs.Where(n => n.MaDH == Convert.ToInt32(key)).SingleOrDefault();
+            if (a != null)
+            {
+                if (Convert.ToInt32(f.Get(key)) == 1)
+                {
+                    a.DaThanhToan = true;
+                }
+                else
+                {
+                    a.DaThanhToan = false;
+                }
+                a.TinhTrangGiaoHang = Convert.ToInt32(f[value]);
+                db.SubmitChanges();
+            }
+            int pageSize = 8;
+            int pageNum = (page ?? 1);
+            var ku = db.DatHangs.Select(sp => sp)
+               .OrderBy(sl => sl.MaDH);
+            return View(ku.ToPagedList(pageNum, pageSize));
+        }
+        public ActionResult ChitietDonHang(int mahang)
+        {
+            return View(db.ChitietDonHangs.Where(n => n.MaDH == mahang));
+        }
+        public ActionResult XoaDonhang(int mahang)
+        {
+            var ctdh = db.ChitietDonHangs.Where(n => n.MaDH == mahang);
+            db.ChitietDonHangs.DeleteAllOnSubmit(ctdh);
+            db.SubmitChanges();
+            var dh = db.DatHangs.SingleOrDefault(nl => nl.MaDH == mahang);
+            db.DatHangs.DeleteOnSubmit(dh);
+            db.SubmitChanges();
+            return RedirectToAction("ptDonHang");
+        }
+    }
+}
