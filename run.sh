@@ -4,10 +4,8 @@
 set -e
 cd "$(dirname "$0")"
 ROOT=$(pwd) PORT=${PORT:-8080} FCGI=${FCGI:-9000} T=${TMPDIR:-/tmp}/cuahangonline
-command -v fastcgi-mono-server4 nginx mariadbd mcs >/dev/null || {
-  apt-get update -qq
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete mono-fastcgi-server4 nginx-light mariadb-server
-}
+PACKAGES="mono-complete mono-fastcgi-server4 nginx-light mariadb-server"
+dpkg -s $PACKAGES >/dev/null 2>&1 || { apt-get update -qq; DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $PACKAGES; }
 dotnet build src/CuaHangOnline.csproj -nologo -v q
 service mariadb start >/dev/null
 mysql -e "DROP DATABASE IF EXISTS cuahangonline; CREATE DATABASE cuahangonline CHARACTER SET utf8mb4;
@@ -15,6 +13,8 @@ mysql -e "DROP DATABASE IF EXISTS cuahangonline; CREATE DATABASE cuahangonline C
 mysql cuahangonline < src/App_Data/CuaHangOnline.sql
 
 mkdir -p $T
+stop() { kill $(cat $T/mono.pid $T/nginx.pid 2>/dev/null) 2>/dev/null && sleep 1 || true; }
+stop  # a site left running by ./run.sh start
 cat > $T/nginx.conf <<CONF
 daemon off; pid $T/nginx.pid; error_log $T/error.log;
 events {}
@@ -33,7 +33,6 @@ CONF
 setsid fastcgi-mono-server4 /applications=/:$ROOT/src /socket=tcp:127.0.0.1:$FCGI > $T/mono.log 2>&1 &
 echo $! > $T/mono.pid
 setsid nginx -c $T/nginx.conf > $T/nginx.log 2>&1 &
-stop() { kill $(cat $T/mono.pid) $(cat $T/nginx.pid) 2>/dev/null || true; }
 for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:$PORT/ && break; sleep 2; done
 
 if [ "$1" = start ]; then
