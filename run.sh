@@ -8,7 +8,8 @@ PACKAGES="mono-complete mono-fastcgi-server4 nginx-light mariadb-server"
 dpkg -s $PACKAGES >/dev/null 2>&1 || { apt-get update -qq; DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $PACKAGES; }
 dotnet build src/CuaHangOnline.csproj -nologo -v q
 service mariadb start >/dev/null
-mysql -e "DROP DATABASE IF EXISTS cuahangonline; CREATE DATABASE cuahangonline CHARACTER SET utf8mb4;
+# accent-sensitive and case-insensitive, as SQL Server compares by default
+mysql -e "DROP DATABASE IF EXISTS cuahangonline; CREATE DATABASE cuahangonline CHARACTER SET utf8mb4 COLLATE utf8mb4_uca1400_as_ci;
   CREATE USER IF NOT EXISTS cuahang@localhost IDENTIFIED BY 'cuahang'; GRANT ALL ON cuahangonline.* TO cuahang@localhost;"
 mysql cuahangonline < src/App_Data/CuaHangOnline.sql
 

@@ -15,12 +15,12 @@ CREATE TABLE ChitietDonHang (MaDH INT NOT NULL, MaSp INT NOT NULL, SoLuong INT N
 INSERT INTO DanhMuc VALUES (1, 'Quần áo', NULL, 1), (2, 'Giày dép', NULL, 2), (3, 'Áo', 1, 1), (4, 'Quần', 1, 2);
 INSERT INTO DanhMucNoiBat VALUES (1, 'Bán chạy'), (2, 'Khuyến mãi');
 INSERT INTO SanPham VALUES
-  (1, 'Áo thun', 120000, 0, 5, 3, 1, 10, 'sp1.jpg'), (2, 'Áo sơ mi', 250000, 10, 4, 3, 2, 20, 'sp2.jpg'),
-  (3, 'Áo khoác', 450000, 0, 5, 3, 1, 30, 'sp3.jpg'), (4, 'Quần jean', 350000, 5, 3, 4, 2, 40, 'sp4.jpg'),
-  (5, 'Quần short', 90000, 0, 2, 4, 1, 50, 'sp5.jpg'), (6, 'Quần tây', 300000, 0, 4, 4, 2, 60, 'sp6.jpg'),
-  (7, 'Giày thể thao', 800000, 15, 5, 2, 1, 70, 'sp7.jpg'), (8, 'Dép lê', 50000, 0, 1, 2, 2, 80, 'sp8.jpg'),
-  (9, 'Giày da', 950000, 0, 3, 2, 1, 90, 'sp9.jpg'), (10, 'Áo len', 200000, 0, 4, 3, 2, 100, 'sp10.jpg'),
-  (11, 'Quần kaki', 280000, 0, 3, 4, 1, 110, 'sp11.jpg'), (12, 'Sandal', 150000, 0, 2, 2, 2, 120, 'sp12.jpg');
+  (1, 'Áo thun', 120000, 0, 5, 3, 1, 10, 'sp1.jpg'), (2, 'Áo sơ mi', 250000, 10, 4, 3, 1, 20, 'sp2.jpg'),
+  (3, 'Áo khoác', 450000, 0, 5, 3, 1, 30, 'sp3.jpg'), (4, 'Áo len', 200000, 5, 4, 3, 1, 40, 'sp4.jpg'),
+  (5, 'Áo polo', 90000, 0, 2, 3, 1, 50, 'sp5.jpg'), (6, 'Áo hoodie', 320000, 0, 4, 3, 1, 60, 'sp6.jpg'),
+  (7, 'Áo vest', 800000, 15, 5, 3, 1, 70, 'sp7.jpg'), (8, 'Áo ba lỗ', 50000, 0, 1, 3, 1, 80, 'sp8.jpg'),
+  (9, 'Áo dài', 950000, 0, 3, 3, 2, 90, 'sp9.jpg'), (10, 'Quần jean', 350000, 0, 3, 4, 1, 100, 'sp10.jpg'),
+  (11, 'Giày thể thao', 280000, 0, 3, 2, 2, 110, 'sp11.jpg'), (12, 'Dép lê', 150000, 0, 2, 2, 2, 120, 'sp12.jpg');
 INSERT INTO Slide VALUES (1, 'chinh', 'slide1.jpg'), (2, '1', 'slide2.jpg'), (3, '2', 'slide3.jpg');
 INSERT INTO NhaTaiTro VALUES (1, 'Nhà tài trợ A', 'ntt1.png'), (2, 'Nhà tài trợ B', 'ntt2.png');
 INSERT INTO KhachHang VALUES (1, 'Nguyễn Văn An', 'an', '123456', '1995-05-20', 'Nam', '0901234567', 'an@example.com', 'Hà Nội');
