@@ -49,7 +49,7 @@ namespace PagedList.Mvc
 {
     public static class PagerExtensions
     {
-        public static IHtmlString PagedListPager(this System.Web.Mvc.HtmlHelper html, IPagedList list, Func<int, string> generatePageUrl)
+        public static IHtmlString PagedListPager(this HtmlHelper html, IPagedList list, Func<int, string> generatePageUrl)
         {
             var sb = new StringBuilder("<div class=\"pager\">");
             for (int i = 1; i <= list.PageCount; i++)
