@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 ROOT=$(pwd) PORT=${PORT:-8080} FCGI=${FCGI:-9000} T=${TMPDIR:-/tmp}/cuahangonline
-PACKAGES="mono-complete mono-fastcgi-server4 nginx-light mariadb-server"
+PACKAGES="mono-complete mono-fastcgi-server4 nginx-light mariadb-server python3-pytest python3-requests"
 dpkg -s $PACKAGES >/dev/null 2>&1 || { apt-get update -qq; DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $PACKAGES; }
 dotnet build src/CuaHangOnline.csproj -nologo -v q
 service mariadb start >/dev/null
@@ -40,5 +40,5 @@ if [ "$1" = start ]; then
   echo "CuaHangOnline runs at http://127.0.0.1:$PORT/ (stop: kill \$(cat $T/mono.pid $T/nginx.pid))"
 else
   trap stop EXIT
-  SITE=http://127.0.0.1:$PORT python3 -m pytest -q tests
+  SITE=http://127.0.0.1:$PORT /usr/bin/python3 -m pytest -q tests
 fi
