@@ -23,8 +23,10 @@ def picture(name):
 
 
 def test_admin_sign_in(site):
-    away = site.get("/Admin/Home/Index", allow_redirects=False)
-    assert away.status_code == 302 and away.headers["Location"].endswith("/Admin/UserAdmin/DangNhap")
+    for path in ("/Admin/Home/Index", "/Admin/Home/XoaSp?masp=12", "/Admin/Khachhang/XoaKh?makh=1",
+                 "/Admin/Qladmin/XoaAdmin?maad=1", "/Admin/Qldonhang/XoaDonhang?mahang=2"):
+        away = site.get(path, allow_redirects=False)
+        assert away.status_code == 302 and away.headers["Location"].endswith("/Admin/UserAdmin/DangNhap")
     wrong = site.post("/Admin/UserAdmin/DangNhap", data={"taikhoan": "admin", "matkhau": "sai"})
     assert 'name="matkhau"' in wrong.page and "Thêm sản phẩm" not in wrong.page
     home = site.post("/Admin/UserAdmin/DangNhap", data={"taikhoan": "admin", "matkhau": "admin"})
@@ -34,13 +36,17 @@ def test_admin_sign_in(site):
 def test_products_add_edit_delete(admin):
     form = {"tensp": "Mũ lưỡi trai", "dongia": "70000", "giamgia": "0", "sosao": "4", "soluong": "130",
             "danhmuc": "2", "dmnoibat": "2"}
+    assert 'name="tensp"' in admin.post("/Admin/Home/ThemSP", data=form, files=picture("test_mu.aspx")).page
+    assert admin.get("/Thuvien/img/test_mu.aspx").status_code == 404
     admin.post("/Admin/Home/ThemSP", data=form, files=picture("test_mu.png"))
     masp = row(admin.get("/Admin/Home/Index?page=2").page, "Mũ lưỡi trai")
     assert masp and admin.get("/Thuvien/img/test_mu.png").content == b"\x89PNG"
     edit = admin.get(f"/Admin/Home/SuaSP?masp={masp}").page
     assert 'value="70000"' in edit and '<option value="2" selected="selected">Khuyến mãi' in edit
     admin.post(f"/Admin/Home/SuaSP?masp={masp}", data={**form, "tensp": "Mũ len"}, files=picture("test_mu2.png"))
-    assert "test_mu2.png" in admin.get(f"/Admin/Home/SuaSP?masp={masp}").page
+    admin.post(f"/Admin/Home/SuaSP?masp={masp}", data={**form, "tensp": "Mũ len", "sosao": "5"})  # no new picture
+    edit = admin.get(f"/Admin/Home/SuaSP?masp={masp}").page
+    assert "test_mu2.png" in edit and 'name="sosao" type="number" value="5"' in edit
     assert row(admin.get("/Admin/Home/Index?page=2").page, "Mũ len") == masp
     admin.get(f"/Admin/Home/XoaSp?masp={masp}")
     assert row(admin.get("/Admin/Home/Index?page=2").page, "Mũ len") is None
@@ -64,9 +70,12 @@ def test_customers_add_edit_delete(admin):
 
 def test_admin_accounts_add_edit_delete(admin):
     form = {"hoten": "Phạm Duy", "dienthoai": "0944", "taikhoan": "duy", "matkhau": "d", "quyen": "2"}
+    assert 'name="hoten"' in admin.post("/Admin/Qladmin/Themmoi", data=form, files=picture("test_duy.aspx")).page
+    assert admin.get("/Thuvien/img/test_duy.aspx").status_code == 404
     admin.post("/Admin/Qladmin/Themmoi", data=form, files=picture("test_duy.png"))
     maad = row(admin.get("/Admin/Qladmin/chitietAdmin").page, "Phạm Duy")
-    admin.post(f"/Admin/Qladmin/SuaAdmin?maad={maad}", data={**form, "hoten": "Phạm Văn Duy"}, files=picture("test_duy2.png"))
+    admin.post(f"/Admin/Qladmin/SuaAdmin?maad={maad}", data=form, files=picture("test_duy2.png"))
+    admin.post(f"/Admin/Qladmin/SuaAdmin?maad={maad}", data={**form, "hoten": "Phạm Văn Duy"})  # no new picture
     edit = admin.get(f"/Admin/Qladmin/SuaAdmin?maad={maad}").page
     assert 'value="Phạm Văn Duy"' in edit and "test_duy2.png" in edit and 'name="quyen" type="number" value="2"' in edit
     admin.get(f"/Admin/Qladmin/XoaAdmin?maad={maad}")

@@ -9,9 +9,11 @@ using System.IO;
 
 namespace CuaHangOnline.Areas.Admin.Controllers
 {
+    [DangNhapAdmin]
     public class HomeController : Controller
     {
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
+        static readonly string[] DuoiAnh = { ".jpg", ".jpeg", ".png", ".gif" };
 
         public ActionResult Index(int? page)
         {
@@ -38,18 +40,26 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult ThemSP(SanPham sp, FormCollection f, HttpPostedFileBase fFileUpload)
         {
+            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
+            {
+                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
+            }
             if (ModelState.IsValid)
             {
-                var filenam = Path.GetFileName(fFileUpload.FileName);
-                var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
-                if (System.IO.File.Exists(path))
+                string filenam = null;
+                if (fFileUpload != null)
                 {
-                    System.IO.File.Delete(path);
-                    fFileUpload.SaveAs(path);
-                }
-                else
-                {
-                    fFileUpload.SaveAs(path);
+                    filenam = Path.GetFileName(fFileUpload.FileName);
+                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
+                    if (System.IO.File.Exists(path))
+                    {
+                        System.IO.File.Delete(path);
+                        fFileUpload.SaveAs(path);
+                    }
+                    else
+                    {
+                        fFileUpload.SaveAs(path);
+                    }
                 }
                 sp.TenSp = f["tensp"];
                 sp.Gia = Convert.ToInt32(f["dongia"]);
@@ -67,7 +77,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
                 //Trở lại trang Index
                 return RedirectToAction("Index", "Home");
             }
-            return View();
+            return ThemSP();
         }      
         public ActionResult Error()
         {
@@ -84,21 +94,30 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult SuaSP(int masp, FormCollection f, HttpPostedFileBase fFileUpload)
         {
+            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
+            {
+                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
+            }
             if (ModelState.IsValid)
             {
                 var es = db.SanPhams.Where(n => n.MaSp == masp).SingleOrDefault();
 
 
-                var filenam = Path.GetFileName(fFileUpload.FileName);
-                var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
-                if (System.IO.File.Exists(path))
+                // Without a new picture the product keeps its own.
+                var filenam = es.Anh;
+                if (fFileUpload != null)
                 {
-                    System.IO.File.Delete(path);
-                    fFileUpload.SaveAs(path);
-                }
-                else
-                {
-                    fFileUpload.SaveAs(path);
+                    filenam = Path.GetFileName(fFileUpload.FileName);
+                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
+                    if (System.IO.File.Exists(path))
+                    {
+                        System.IO.File.Delete(path);
+                        fFileUpload.SaveAs(path);
+                    }
+                    else
+                    {
+                        fFileUpload.SaveAs(path);
+                    }
                 }
                 es.TenSp = f["tensp"];
                 es.Gia = Convert.ToInt32(f["dongia"]);
@@ -116,13 +135,16 @@ namespace CuaHangOnline.Areas.Admin.Controllers
                 //Trở lại trang Index
                 return RedirectToAction("Index", "Home");
             }
-            return View();
+            return SuaSP(masp);
         }
 
         public ActionResult XoaSp(int masp)
         {
             var xsp = db.SanPhams.Where(n => n.MaSp == masp).SingleOrDefault();
-            db.SanPhams.DeleteOnSubmit(xsp);
+            if (xsp != null)
+            {
+                db.SanPhams.DeleteOnSubmit(xsp);
+            }
             //Lưu
             db.SubmitChanges();
             return RedirectToAction("Index", "Home");

@@ -7,6 +7,7 @@ using System.Web.Mvc;
 
 namespace CuaHangOnline.Areas.Admin.Controllers
 {
+    [DangNhapAdmin]
     public class KhachhangController : Controller
     {
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
@@ -85,7 +86,10 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         public ActionResult XoaKh(int makh)
         {
             var xsp = db.KhachHangs.Where(n => n.MaKH == makh).SingleOrDefault();
-            db.KhachHangs.DeleteOnSubmit(xsp);
+            if (xsp != null)
+            {
+                db.KhachHangs.DeleteOnSubmit(xsp);
+            }
             //Lưu
             db.SubmitChanges();
             return RedirectToAction("chitietKH");

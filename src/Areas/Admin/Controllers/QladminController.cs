@@ -8,9 +8,11 @@ using System.Web.Mvc;
 
 namespace CuaHangOnline.Areas.Admin.Controllers
 {
+    [DangNhapAdmin]
     public class QladminController : Controller
     {
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
+        static readonly string[] DuoiAnh = { ".jpg", ".jpeg", ".png", ".gif" };
         public ActionResult chitietAdmin(int? page)
         {
             if (Session["nAdmin"] == null)
@@ -31,18 +33,26 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         }
         [HttpPost]
         public ActionResult Themmoi(pADMIN ad,FormCollection f,HttpPostedFileBase fFileUpload) {
+            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
+            {
+                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
+            }
             if (ModelState.IsValid)
             {
-                var fileName = Path.GetFileName(fFileUpload.FileName);
-                var path = Path.Combine(Server.MapPath("~/Thuvien/img"),fileName);
-                if (System.IO.File.Exists(path))
+                string fileName = null;
+                if (fFileUpload != null)
                 {
-                    System.IO.File.Delete(path);
-                    fFileUpload.SaveAs(path);
-                }
-                else
-                {
-                    fFileUpload.SaveAs(path);
+                    fileName = Path.GetFileName(fFileUpload.FileName);
+                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"),fileName);
+                    if (System.IO.File.Exists(path))
+                    {
+                        System.IO.File.Delete(path);
+                        fFileUpload.SaveAs(path);
+                    }
+                    else
+                    {
+                        fFileUpload.SaveAs(path);
+                    }
                 }
                 ad.HoTen = f["hoten"];
                 ad.DienThoai = f["dienthoai"];
@@ -65,19 +75,28 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         public ActionResult SuaAdmin(int maad, FormCollection f, HttpPostedFileBase fFileUpload)
         {
             var ad = db.pADMINs.Where(n => n.MaAd == maad).SingleOrDefault();
+            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
+            {
+                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
+            }
 
             if (ModelState.IsValid)
             {
-                var fileName = Path.GetFileName(fFileUpload.FileName);
-                var path = Path.Combine(Server.MapPath("~/Thuvien/img"), fileName);
-                if (System.IO.File.Exists(path))
+                // Without a new picture the account keeps its own.
+                var fileName = ad.Anh;
+                if (fFileUpload != null)
                 {
-                    System.IO.File.Delete(path);
-                    fFileUpload.SaveAs(path);
-                }
-                else
-                {
-                    fFileUpload.SaveAs(path);
+                    fileName = Path.GetFileName(fFileUpload.FileName);
+                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), fileName);
+                    if (System.IO.File.Exists(path))
+                    {
+                        System.IO.File.Delete(path);
+                        fFileUpload.SaveAs(path);
+                    }
+                    else
+                    {
+                        fFileUpload.SaveAs(path);
+                    }
                 }
                 ad.HoTen = f["hoten"];
                 ad.DienThoai = f["dienthoai"];
@@ -93,7 +112,10 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         public ActionResult XoaAdmin(int maad)
         {
             var ad = db.pADMINs.Where(n => n.MaAd == maad).SingleOrDefault();
-            db.pADMINs.DeleteOnSubmit(ad);
+            if (ad != null)
+            {
+                db.pADMINs.DeleteOnSubmit(ad);
+            }
             db.SubmitChanges();
             return RedirectToAction("chitietAdmin");
         }

@@ -7,6 +7,7 @@ using System.Web.Mvc;
 
 namespace CuaHangOnline.Areas.Admin.Controllers
 {
+    [DangNhapAdmin]
     public class QldonhangController : Controller
     {
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
@@ -59,7 +60,10 @@ namespace CuaHangOnline.Areas.Admin.Controllers
             db.ChitietDonHangs.DeleteAllOnSubmit(ctdh);
             db.SubmitChanges();
             var dh = db.DatHangs.SingleOrDefault(nl => nl.MaDH == mahang);
-            db.DatHangs.DeleteOnSubmit(dh);
+            if (dh != null)
+            {
+                db.DatHangs.DeleteOnSubmit(dh);
+            }
             db.SubmitChanges();
             return RedirectToAction("ptDonHang");
         }
