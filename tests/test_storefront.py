@@ -20,7 +20,7 @@ def test_search_by_name_and_empty_search(site):
 def test_shop_filters_keep_their_boxes_ticked(site):
     by_price = site.get("/Shop/Index", params={"gia_1": "0,100000"}).page
     assert ids(by_price) == [5, 8] and 'name="gia_1" value="0,100000" checked' in by_price
-    assert ids(site.get("/Shop/Index", params={"sao_5": "5", "sao_1": "1"}).page) == [1, 3, 7, 8]
+    assert ids(site.get("/Shop/Index", params={"sao_5": "5", "sao_1": "1"}).page) == [1, 3, 7, 8]  # not 12, with 0 stars
     assert ids(site.get("/Shop/Index", params={"search": "jean", "sao_5": "5"}).page) == [10]
     everything = site.get("/Shop/Index", params={"tatca": "Tất cả", "sao_1": "1"}).page
     assert len(ids(everything)) == 9 and 'name="tatca" value="Tất cả" checked' in everything
@@ -39,7 +39,8 @@ def test_product_page_quantity(site):
 def test_sign_up_then_sign_in(site):
     form = {"myName": "Trần Thị Bình", "Taikhoan": "binh", "matkhau": "bi", "ngaysinh": "2001-02-03",
             "gioitinh": "Nữ", "Email": "binh@example.com", "sdt": "0912", "diachi": "Huế"}
-    signed_up = site.post("/User/Dangky", data=form)
+    assert 'name="myName"' in site.post("/User/Dangky", data={**form, "ngaysinh": ""}).page
+    signed_up = site.post("/User/Dangky", data={**form, "gioitinh": None})
     assert signed_up.url.endswith("/User/Dangnhap")
     home = site.post("/User/Dangnhap", data={"username": "binh", "password": "bi"})
     assert home.url.endswith("/") and "<b>Trần Thị Bình</b>" in home.page

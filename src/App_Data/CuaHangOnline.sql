@@ -20,7 +20,7 @@ INSERT INTO SanPham VALUES
   (5, 'Áo polo', 90000, 0, 2, 3, 1, 50, 'sp5.jpg'), (6, 'Áo hoodie', 320000, 0, 4, 3, 1, 60, 'sp6.jpg'),
   (7, 'Áo vest', 800000, 15, 5, 3, 1, 70, 'sp7.jpg'), (8, 'Áo ba lỗ', 50000, 0, 1, 3, 1, 80, 'sp8.jpg'),
   (9, 'Áo dài', 950000, 0, 3, 3, 2, 90, 'sp9.jpg'), (10, 'Quần jean', 350000, 0, 3, 4, 1, 100, 'sp10.jpg'),
-  (11, 'Giày thể thao', 280000, 0, 3, 2, 2, 110, 'sp11.jpg'), (12, 'Dép lê', 150000, 0, 2, 2, 2, 120, 'sp12.jpg');
+  (11, 'Giày thể thao', 280000, 0, 3, 2, 2, 110, 'sp11.jpg'), (12, 'Dép lê', 150000, 0, 0, 2, 2, 120, 'sp12.jpg');
 INSERT INTO Slide VALUES (1, 'chinh', 'slide1.jpg'), (2, '1', 'slide2.jpg'), (3, '2', 'slide3.jpg');
 INSERT INTO NhaTaiTro VALUES (1, 'Nhà tài trợ A', 'ntt1.png'), (2, 'Nhà tài trợ B', 'ntt2.png');
 INSERT INTO KhachHang VALUES (1, 'Nguyễn Văn An', 'an', '123456', '1995-05-20', 'Nam', '0901234567', 'an@example.com', 'Hà Nội');

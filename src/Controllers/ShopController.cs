@@ -71,8 +71,8 @@ namespace CuaHangOnline.Controllers
                     else
                     {
                         LocGia giasp = new Models.LocGia();
-                        giasp.Gia1 = 0;
-                        giasp.Gia2 = 0;
+                        giasp.Gia1 = -1;
+                        giasp.Gia2 = -1;
                         lstgiasp.Add(giasp);
                     }
                 }
@@ -89,13 +89,12 @@ namespace CuaHangOnline.Controllers
                     }
                     else
                     {
-                        arrsosao.Add(0);
+                        arrsosao.Add(-1);
                     }
                 }
                 // Each price slot is an inclusive range and each star slot is an exact match,
-                // OR-ed together. An unticked slot becomes 0 to 0 or star 0, so it still matches
-                // products priced 0 or rated 0. This result is never ordered, unlike the other
-                // branches.
+                // OR-ed together. An unticked slot becomes -1 to -1 or star -1, which no product
+                // has. This result is never ordered, unlike the other branches.
                 var allsp = db.SanPhams
                     .Where(n => n.Gia >= lstgiasp[0].Gia1 && n.Gia <= lstgiasp[0].Gia2 || n.Gia >= lstgiasp[1].Gia1 && n.Gia <= lstgiasp[1].Gia2 || n.Gia >= lstgiasp[2].Gia1 && n.Gia <= lstgiasp[2].Gia2 ||
                                     n.SoSao == arrsosao[0] || n.SoSao == arrsosao[1] || n.SoSao == arrsosao[2] || n.SoSao == arrsosao[3] || n.SoSao == arrsosao[4]);

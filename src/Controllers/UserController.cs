@@ -36,6 +36,7 @@ namespace CuaHangOnline.Controllers
         public ActionResult Dangxuat()
         {
             Session.Remove("TaiKhoan");
+            Session.Remove("khachhang");
             return RedirectToAction("Index", "Home");
 
         }
@@ -48,14 +49,19 @@ namespace CuaHangOnline.Controllers
         [ValidateInput(true)]
         public ActionResult Dangky(FormCollection f, KhachHang kh)
         {
-            string Hoten = f["myName"].ToString();
-            string taikhoan = f["Taikhoan"].ToString();
-            string matkhau = f["matkhau"].ToString();
+            // An empty birth date leaves the model invalid: show the form again.
+            if (!ModelState.IsValid)
+            {
+                return View();
+            }
+            string Hoten = f["myName"];
+            string taikhoan = f["Taikhoan"];
+            string matkhau = f["matkhau"];
             string Ngaysinh = String.Format("{0:MM/dd/yyyy}", f["ngaysinh"]);
-            string Gioitinh = f["gioitinh"].ToString();
-            string Email = f["Email"].ToString();
-            string Dienthoai = f["sdt"].ToString();
-            string Diachi = f["diachi"].ToString();
+            string Gioitinh = f["gioitinh"];
+            string Email = f["Email"];
+            string Dienthoai = f["sdt"];
+            string Diachi = f["diachi"];
 
             kh.HoTen = Hoten;
             kh.TaiKhoan = taikhoan;
