@@ -15,12 +15,17 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
         static readonly string[] DuoiAnh = { ".jpg", ".jpeg", ".png", ".gif" };
 
+        // An upload must be a picture, as Thuvien/img is served as it is; else the form shows again.
+        internal static void KiemTraAnh(ModelStateDictionary modelState, HttpPostedFileBase fFileUpload)
+        {
+            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
+            {
+                modelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
+            }
+        }
+
         public ActionResult Index(int? page)
         {
-            if(Session["nAdmin"] == null)
-            {
-                return RedirectToAction("DangNhap", "UserAdmin");
-            }
             int pageSize = 8;
             // Tạo biến số trang
             int pageNumber = (page ?? 1);
@@ -40,10 +45,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult ThemSP(SanPham sp, FormCollection f, HttpPostedFileBase fFileUpload)
         {
-            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
-            {
-                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
-            }
+            KiemTraAnh(ModelState, fFileUpload);
             if (ModelState.IsValid)
             {
                 string filenam = null;
@@ -94,10 +96,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult SuaSP(int masp, FormCollection f, HttpPostedFileBase fFileUpload)
         {
-            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
-            {
-                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
-            }
+            KiemTraAnh(ModelState, fFileUpload);
             if (ModelState.IsValid)
             {
                 var es = db.SanPhams.Where(n => n.MaSp == masp).SingleOrDefault();

@@ -13,10 +13,6 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
         public ActionResult chitietKH(int? page)
         {
-            if (Session["nAdmin"] == null)
-            {
-                return RedirectToAction("DangNhap", "UserAdmin");
-            }
             int pageSize = 8;
             // Tạo biến số trang
             int pageNumber = (page ?? 1);

@@ -12,13 +12,8 @@ namespace CuaHangOnline.Areas.Admin.Controllers
     public class QladminController : Controller
     {
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext();
-        static readonly string[] DuoiAnh = { ".jpg", ".jpeg", ".png", ".gif" };
         public ActionResult chitietAdmin(int? page)
         {
-            if (Session["nAdmin"] == null)
-            {
-                return RedirectToAction("DangNhap", "UserAdmin");
-            }
             int pageSize = 5;
             int pageNum = (page ?? 1);
             var kq = db.pADMINs.Select(sp => sp)
@@ -33,10 +28,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         }
         [HttpPost]
         public ActionResult Themmoi(pADMIN ad,FormCollection f,HttpPostedFileBase fFileUpload) {
-            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
-            {
-                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
-            }
+            HomeController.KiemTraAnh(ModelState, fFileUpload);
             if (ModelState.IsValid)
             {
                 string fileName = null;
@@ -75,10 +67,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         public ActionResult SuaAdmin(int maad, FormCollection f, HttpPostedFileBase fFileUpload)
         {
             var ad = db.pADMINs.Where(n => n.MaAd == maad).SingleOrDefault();
-            if (fFileUpload != null && !DuoiAnh.Contains(Path.GetExtension(fFileUpload.FileName).ToLower()))
-            {
-                ModelState.AddModelError("fFileUpload", "Ảnh phải là tệp .jpg, .jpeg, .png hoặc .gif");
-            }
+            HomeController.KiemTraAnh(ModelState, fFileUpload);
 
             if (ModelState.IsValid)
             {

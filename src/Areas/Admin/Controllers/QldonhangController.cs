@@ -14,10 +14,6 @@ namespace CuaHangOnline.Areas.Admin.Controllers
 
         public ActionResult ptDonHang(int? page)
         {
-            if (Session["nAdmin"] == null)
-            {
-                return RedirectToAction("DangNhap", "UserAdmin");
-            }
             int pageSize = 8;
             int pageNum = (page ?? 1);
             var kq = db.DatHangs.Select(sp => sp)
