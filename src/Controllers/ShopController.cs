@@ -16,7 +16,7 @@ namespace CuaHangOnline.Controllers
         DbCuaHangOnlineDataContext db = new DbCuaHangOnlineDataContext ();
         public ActionResult Index(string search, int? page, string gia_1, string gia_2, string gia_3, string sao_5, string sao_4, string sao_3, string sao_2, string sao_1, string tatca, string tatca1)
         {
-             int pazeSize = 9;
+             int pageSize = 9;
             // Page defaults to 1 when missing.
             int pageNumber = (page ?? 1);
             ViewBag.Search = search;
@@ -24,8 +24,8 @@ namespace CuaHangOnline.Controllers
             {
                 // A search string takes priority over every filter, and its filter values are
                 // never copied to the ViewBag.
-                var maloaisp = db.SanPhams.Where(n => n.TenSp.Contains(search));
-                return View(maloaisp.OrderBy(n => n.SoLuongSP).ToPagedList(pageNumber,pazeSize));
+                var lstTK = db.SanPhams.Where(n => n.TenSp.Contains(search));
+                return View(lstTK.OrderBy(n => n.SoLuongSP).ToPagedList(pageNumber,pageSize));
                 
             }
             else
@@ -46,7 +46,7 @@ namespace CuaHangOnline.Controllers
             // Either show-all flag wins over any price or star filter sent in the same request.
             if (ViewBag.Tatca != null || ViewBag.Tatca1 != null)
             {
-                return View(all_sanpham.OrderBy(n=> n.SoLuongSP).ToPagedList (pageNumber , pazeSize));
+                return View(all_sanpham.OrderBy(n=> n.SoLuongSP).ToPagedList (pageNumber , pageSize));
             }
             if (ViewBag.Sao_5 != null || ViewBag.Sao_4 !=null || ViewBag.Sao_3 != null || ViewBag.Sao_2 != null || ViewBag.Sao_1 != null || ViewBag.Gia_1 != null || ViewBag.Gia_2 != null || ViewBag.Gia_3 != null)
             {
@@ -98,11 +98,11 @@ namespace CuaHangOnline.Controllers
                 var allsp = db.SanPhams
                     .Where(n => n.Gia >= lstgiasp[0].Gia1 && n.Gia <= lstgiasp[0].Gia2 || n.Gia >= lstgiasp[1].Gia1 && n.Gia <= lstgiasp[1].Gia2 || n.Gia >= lstgiasp[2].Gia1 && n.Gia <= lstgiasp[2].Gia2 ||
                                     n.SoSao == arrsosao[0] || n.SoSao == arrsosao[1] || n.SoSao == arrsosao[2] || n.SoSao == arrsosao[3] || n.SoSao == arrsosao[4]);
-                return View(allsp.ToPagedList(pageNumber, pazeSize));
+                return View(allsp.ToPagedList(pageNumber, pageSize));
             }
             else
             {
-                return View(all_sanpham.OrderBy(n=> n.SoLuongSP).ToPagedList (pageNumber , pazeSize));    
+                return View(all_sanpham.OrderBy(n=> n.SoLuongSP).ToPagedList (pageNumber , pageSize));    
             }
             }
 

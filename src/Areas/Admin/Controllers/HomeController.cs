@@ -48,11 +48,11 @@ namespace CuaHangOnline.Areas.Admin.Controllers
             KiemTraAnh(ModelState, fFileUpload);
             if (ModelState.IsValid)
             {
-                string filenam = null;
+                string fileName = null;
                 if (fFileUpload != null)
                 {
-                    filenam = Path.GetFileName(fFileUpload.FileName);
-                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
+                    fileName = Path.GetFileName(fFileUpload.FileName);
+                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), fileName);
                     if (System.IO.File.Exists(path))
                     {
                         System.IO.File.Delete(path);
@@ -70,7 +70,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
                 sp.IdDM = Convert.ToInt32(f["danhmuc"]);
                 sp.IdDMNoiBat = Convert.ToInt32(f["dmnoibat"]);
                 sp.SoLuongSP = Convert.ToInt32(f["soluong"]);
-                sp.Anh = filenam;
+                sp.Anh = fileName;
 
                 //Thực hiện them Data base
                 db.SanPhams.InsertOnSubmit(sp);
@@ -103,11 +103,11 @@ namespace CuaHangOnline.Areas.Admin.Controllers
 
 
                 // Without a new picture the product keeps its own.
-                var filenam = es.Anh;
+                var fileName = es.Anh;
                 if (fFileUpload != null)
                 {
-                    filenam = Path.GetFileName(fFileUpload.FileName);
-                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), filenam);
+                    fileName = Path.GetFileName(fFileUpload.FileName);
+                    var path = Path.Combine(Server.MapPath("~/Thuvien/img"), fileName);
                     if (System.IO.File.Exists(path))
                     {
                         System.IO.File.Delete(path);
@@ -125,7 +125,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
                 es.IdDM = Convert.ToInt32(f["danhmuc"]);
                 es.IdDMNoiBat = Convert.ToInt32(f["dmnoibat"]);
                 es.SoLuongSP = Convert.ToInt32(f["soluong"]);
-                es.Anh = filenam;
+                es.Anh = fileName;
 
 
 

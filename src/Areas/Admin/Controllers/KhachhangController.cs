@@ -17,9 +17,9 @@ namespace CuaHangOnline.Areas.Admin.Controllers
             // Tạo biến số trang
             int pageNumber = (page ?? 1);
             // Truyền vào trang
-            var sp = from s in db.KhachHangs select s;
+            var kh = from s in db.KhachHangs select s;
 
-            return View(sp.OrderBy(sl => sl.MaKH).ToPagedList(pageNumber, pageSize));
+            return View(kh.OrderBy(sl => sl.MaKH).ToPagedList(pageNumber, pageSize));
         }
         [HttpGet]
         public ActionResult ThemKH()
@@ -81,10 +81,10 @@ namespace CuaHangOnline.Areas.Admin.Controllers
 
         public ActionResult XoaKh(int makh)
         {
-            var xsp = db.KhachHangs.Where(n => n.MaKH == makh).SingleOrDefault();
-            if (xsp != null)
+            var xkh = db.KhachHangs.Where(n => n.MaKH == makh).SingleOrDefault();
+            if (xkh != null)
             {
-                db.KhachHangs.DeleteOnSubmit(xsp);
+                db.KhachHangs.DeleteOnSubmit(xkh);
             }
             //Lưu
             db.SubmitChanges();

@@ -26,25 +26,25 @@ namespace CuaHangOnline.Areas.Admin.Controllers
             string key = f.Keys[0];
             string value = f.Keys[1].ToString();
             // so sanh combobox voi dathang de chuyen trang thai
-            var a = db.DatHangs.Where(n => n.MaDH == Convert.ToInt32(key)).SingleOrDefault();
-            if (a != null)
+            var dh = db.DatHangs.Where(n => n.MaDH == Convert.ToInt32(key)).SingleOrDefault();
+            if (dh != null)
             {
                 if (Convert.ToInt32(f.Get(key)) == 1)
                 {
-                    a.DaThanhToan = true;
+                    dh.DaThanhToan = true;
                 }
                 else
                 {
-                    a.DaThanhToan = false;
+                    dh.DaThanhToan = false;
                 }
-                a.TinhTrangGiaoHang = Convert.ToInt32(f[value]);
+                dh.TinhTrangGiaoHang = Convert.ToInt32(f[value]);
                 db.SubmitChanges();
             }
             int pageSize = 8;
             int pageNum = (page ?? 1);
-            var ku = db.DatHangs.Select(sp => sp)
+            var kq = db.DatHangs.Select(sp => sp)
                .OrderBy(sl => sl.MaDH);
-            return View(ku.ToPagedList(pageNum, pageSize));
+            return View(kq.ToPagedList(pageNum, pageSize));
         }
         public ActionResult ChitietDonHang(int mahang)
         {
