@@ -31,8 +31,7 @@ namespace CuaHangOnline.Controllers
         [ChildActionOnly]
         public ActionResult DanhMucPartial()
         {
-            List<DanhMuc> lst = new List<DanhMuc>();
-            lst = db.DanhMucs.Where(dm => dm.ParentId == null).OrderBy(dm => dm.OrderNumber).ToList();
+            List<DanhMuc> lst = db.DanhMucs.Where(dm => dm.ParentId == null).OrderBy(dm => dm.OrderNumber).ToList();
             // soCon[i] holds the child-category count for lst[i], so the view must index both by
             // the same position.
             int[] soCon = new int[lst.Count];
@@ -50,8 +49,7 @@ namespace CuaHangOnline.Controllers
         [ChildActionOnly]
         public ActionResult LoadChildDanhmuc(int parentId)
         {
-            List<DanhMuc> lst = new List<DanhMuc>();
-            lst = db.DanhMucs.Where(dm => dm.ParentId == parentId).OrderBy(dm=> dm.OrderNumber).ToList();
+            List<DanhMuc> lst = db.DanhMucs.Where(dm => dm.ParentId == parentId).OrderBy(dm=> dm.OrderNumber).ToList();
             // Same shape as DanhMucPartial but for the children of parentId; an empty result gives
             // Count 0 and an empty soCon.
             ViewBag.Count = lst.Count();

@@ -16,7 +16,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         {
             int pageSize = 5;
             int pageNum = (page ?? 1);
-            var kq = db.pADMINs.Select(sp => sp)
+            var kq = db.pADMINs
                                .OrderBy(sl => sl.MaAd);
             return View(kq.ToPagedList(pageNum, pageSize));
         }

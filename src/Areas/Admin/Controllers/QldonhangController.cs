@@ -16,7 +16,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         {
             int pageSize = 8;
             int pageNum = (page ?? 1);
-            var kq = db.DatHangs.Select(sp => sp)
+            var kq = db.DatHangs
     .OrderBy(sl => sl.MaDH);
             return View(kq.ToPagedList(pageNum, pageSize));
         }
@@ -24,7 +24,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
         public ActionResult ptDonHang(int? page, FormCollection f)
         {
             string key = f.Keys[0];
-            string value = f.Keys[1].ToString();
+            string value = f.Keys[1];
             // so sanh combobox voi dathang de chuyen trang thai
             var dh = db.DatHangs.Where(n => n.MaDH == Convert.ToInt32(key)).SingleOrDefault();
             if (dh != null)
@@ -42,7 +42,7 @@ namespace CuaHangOnline.Areas.Admin.Controllers
             }
             int pageSize = 8;
             int pageNum = (page ?? 1);
-            var kq = db.DatHangs.Select(sp => sp)
+            var kq = db.DatHangs
                .OrderBy(sl => sl.MaDH);
             return View(kq.ToPagedList(pageNum, pageSize));
         }
